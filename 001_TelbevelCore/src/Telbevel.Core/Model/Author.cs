@@ -1,0 +1,7 @@
+namespace Telbevel.Core.Model
+{
+    public class Author
+    {
+        public string Name { get; set; }
+    }
+}
