@@ -63,8 +63,8 @@ namespace Telbevel.Core.Util
             serializer.Serialize(writer, item);
             string rtx = textWriter.ToString();
 
-            XDocument.Parse(rtx).Save("C:\\Projetos\\Resultado Consulta\\" + DateTime.Now.ToString("yyyyMMdd")
-                + (Directory.GetFiles("C:\\Projetos\\Resultado Consulta\\").Count())
+            XDocument.Parse(rtx).Save("C:/Projetos/Resultado Consulta/" + DateTime.Now.ToString("yyyyMMdd")
+                + (Directory.GetFiles("C:/Projetos/Resultado Consulta/").Count())
                 + ".xml");
 
         }
