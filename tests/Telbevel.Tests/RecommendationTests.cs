@@ -10,7 +10,7 @@ namespace Telbevel.Tests
 {
     public class RecommendationTests
     {
-        //Documentos de ímpar: astronomia; de par: culinária
+        //Documentos de Id ímpar: astronomia; de Id par: culinária
         internal static readonly string[] Texts =
         {
             "The planets orbit the star and astronomers observed the moons with a telescope.",
