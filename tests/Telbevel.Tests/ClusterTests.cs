@@ -36,6 +36,25 @@ namespace Telbevel.Tests
         }
 
         [Fact]
+        public void RunJoinsADocumentToTheGroupThatAloneHoldsItsWordsAndLeavesOneWithoutTerms()
+        {
+            var list = new List<Document>
+            {
+                new Document { Id = 1, Content = "orbit moon star" },
+                new Document { Id = 2, Content = "flour oven yeast" },
+                new Document { Id = 3, Content = "planet orbit" },
+                new Document { Id = 4, Content = "planet star moon orbit" },
+                new Document { Id = 5, Content = "All of it, and the same." },
+            };
+            var cluster = new Cluster(new Process(list, false, false, true).GetDocuments(), 2, 1);
+            cluster.Create();
+            cluster.Run();
+
+            Assert.Equal(new[] { 1, 3, 4, 5 }, Ids(cluster.GetDocumentGroupByDocumentId(5)));
+            Assert.Equal(new[] { 2 }, Ids(cluster.GetDocumentGroupByDocumentId(2)));
+        }
+
+        [Fact]
         public void CreateDealsTheDocumentsInOrderIntoGroupsNumberedFromOne()
         {
             var cluster = new Cluster(Prepared(), 3, 1);

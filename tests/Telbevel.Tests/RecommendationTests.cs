@@ -51,5 +51,17 @@ namespace Telbevel.Tests
             Assert.Subset(new HashSet<string> { "bake", "bread", "hot", "oven", "mix", "flour", "eggs" }, new HashSet<string>(tags));
             Assert.Equal(new[] { "bread", "flour" }, tags.Take(2).OrderBy(o => o));
         }
+
+        [Fact]
+        public void GetTagsWithoutProcessingTheContentGivesTheWordsOfTheDocument()
+        {
+            var list = Collection();
+            list.ForEach(o => o.Title = o.Content);
+            var recommendation = new Recommendation(list, true, false, false);
+
+            var tags = recommendation.GetTags(2);
+
+            Assert.Equal(new[] { "bake", "bread", "eggs", "flour", "hot", "mix", "oven" }, tags.OrderBy(o => o));
+        }
     }
 }

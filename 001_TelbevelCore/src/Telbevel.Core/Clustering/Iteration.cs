@@ -32,7 +32,7 @@ namespace Telbevel.Core.Clustering
             //Analisa, para cada cluster, se o documento que esta sendo agrupado pertence ao cluster ou não
             clusterScores = new Dictionary<int, float>();
             float highestScore = float.MinValue;
-            int highestCluster = 0;
+            int highestCluster = originalCluster;
 
             for (int i = 0; i < clusterDocuments.Count; i++)
             {
@@ -44,7 +44,8 @@ namespace Telbevel.Core.Clustering
                 Dictionary<int, Dictionary<string, float>> notClusterFrequencies = new Dictionary<int, Dictionary<string, float>>();
 
                 //Score se o documento tem a maior frequência em relação aos outros clusters, se IN, se OUT, qual a frequência.
-                float highestFrequency = float.MinValue;
+                //As razões a favor do cluster são maiores que 1, assim o sentinela -1 nunca vira a maior frequência
+                float highestFrequency = 1f;
                 Dictionary<string, float> termsFrequencies = new Dictionary<string, float>();
                 Dictionary<string, float> classTermFrequencies = new Dictionary<string, float>();
 

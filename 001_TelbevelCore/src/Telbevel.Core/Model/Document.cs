@@ -19,7 +19,7 @@ namespace Telbevel.Core.Model
         internal HashSet<string> abstractTerms;
 
         public string Content { get; set; }
-        internal HashSet<string> contentTerms;
+        internal HashSet<string> contentTerms = new HashSet<string>();
 
         internal bool isProcessed = false;
 
