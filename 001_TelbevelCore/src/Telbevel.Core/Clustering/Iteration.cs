@@ -38,10 +38,6 @@ namespace Telbevel.Core.Clustering
             {
                 //Checa se o cluster é o correto para o documento ou perten o próximo cluster na lista (barinho de probalilidade de cruzamento)
                 int currentCluster = this.GetCluster(documentToAllocate);
-                HashSet<int> documentsFromCluster = clusterDocuments[currentCluster];
-
-                Dictionary<int, Dictionary<string, float>> clusterFrequencies = new Dictionary<int, Dictionary<string, float>>();
-                Dictionary<int, Dictionary<string, float>> notClusterFrequencies = new Dictionary<int, Dictionary<string, float>>();
 
                 //Score se o documento tem a maior frequência em relação aos outros clusters, se IN, se OUT, qual a frequência.
                 //As razões a favor do cluster são maiores que 1, assim o sentinela -1 nunca vira a maior frequência
@@ -53,10 +49,8 @@ namespace Telbevel.Core.Clustering
                 foreach (var word in this.documentToAllocate.contentTerms)
                 {
                     //Para cada palavras no documento, calcula a frequência
-                    float frequencyIn = 0f;
-                    float frequencyOut = 0f;
-                    frequencyIn = (float)this.CountTermsInClusterByTerm(currentCluster, word) / this.CountTermsInCluster(currentCluster);
-                    frequencyOut = (float)this.CountTermsOutClusterByTerm(currentCluster, word) / this.CountTermsOutCluster(currentCluster);
+                    float frequencyIn = (float)this.CountTermsInClusterByTerm(currentCluster, word) / this.CountTermsInCluster(currentCluster);
+                    float frequencyOut = (float)this.CountTermsOutClusterByTerm(currentCluster, word) / this.CountTermsOutCluster(currentCluster);
                     
                     //Identifica a maior frequência dentro do cluster
                     float highestFrequencyInsideCluster = 0f;
@@ -100,25 +94,21 @@ namespace Telbevel.Core.Clustering
                     }
                 }
 
-                float score = 0f;
-
                 //Recupera a maior frequência do cluster e do não cluster 
                 float freCluster = 0f;
                 float freNotCluster = 0f;
                 foreach (var item in termsFrequencies.Values)
                 {
-                    float value = (float)item;
-                    freCluster += value;
+                    freCluster += item;
                 }
 
                 foreach (var item in classTermFrequencies.Values)
                 {
-                    float value = (float)item;
-                    freNotCluster += value;
+                    freNotCluster += item;
                 }
 
                 //Calcula a frequncia máxima para o cluster e os outros clusters
-                score = (freCluster / termsFrequencies.Values.Count) 
+                float score = (freCluster / termsFrequencies.Values.Count) 
                     - ((classTermFrequencies.Values.Count == 0) ? 0 : (freNotCluster / classTermFrequencies.Values.Count));
 
 
@@ -236,13 +226,11 @@ namespace Telbevel.Core.Clustering
         public float GetBiggestClusterScore()
         {
             float biggestClusterScore = float.MinValue;
-            var cluster = 0;
             foreach (var item in clusterScores)
             {
                 if (item.Value > biggestClusterScore)
                 {
                     biggestClusterScore = item.Value;
-                    cluster = item.Key;
                 }
             }
             return biggestClusterScore;
