@@ -43,7 +43,7 @@ namespace Telbevel.Core.Clustering
                 //As razões a favor do cluster são maiores que 1, assim o sentinela -1 nunca vira a maior frequência
                 float highestFrequency = 1f;
                 Dictionary<string, float> termsFrequencies = new Dictionary<string, float>();
-                Dictionary<string, float> classTermFrequencies = new Dictionary<string, float>();
+                Dictionary<string, float> notClusterTermFrequencies = new Dictionary<string, float>();
 
                 //Navega em todas as palavras do documento em questão
                 foreach (var word in this.documentToAllocate.contentTerms)
@@ -81,7 +81,7 @@ namespace Telbevel.Core.Clustering
                         highestFrequencyInsideCluster = frequencyOut / frequencyIn;
 
                         //Adiciona a frequência para os outros clusters
-                        classTermFrequencies.Add(word, highestFrequencyInsideCluster);
+                        notClusterTermFrequencies.Add(word, highestFrequencyInsideCluster);
                     }
                 }
 
@@ -102,14 +102,14 @@ namespace Telbevel.Core.Clustering
                     freCluster += item;
                 }
 
-                foreach (var item in classTermFrequencies.Values)
+                foreach (var item in notClusterTermFrequencies.Values)
                 {
                     freNotCluster += item;
                 }
 
                 //Calcula a frequncia máxima para o cluster e os outros clusters
                 float score = (freCluster / termsFrequencies.Values.Count) 
-                    - ((classTermFrequencies.Values.Count == 0) ? 0 : (freNotCluster / classTermFrequencies.Values.Count));
+                    - ((notClusterTermFrequencies.Values.Count == 0) ? 0 : (freNotCluster / notClusterTermFrequencies.Values.Count));
 
 
                 //Adiciona o score para o cluster
