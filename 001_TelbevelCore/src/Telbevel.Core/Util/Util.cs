@@ -22,10 +22,10 @@ namespace Telbevel.Core.Util
 
         public static string RemoveHtml(string text)
         {
-            var r1 = Regex.Replace(text, @"<[^>]+>|&nbsp;", "").Trim();
-            var r2 = Regex.Replace(r1, @"\s{2,}", " ");
+            var withoutHtml = Regex.Replace(text, @"<[^>]+>|&nbsp;", "").Trim();
+            var singleSpaced = Regex.Replace(withoutHtml, @"\s{2,}", " ");
 
-            return WebUtility.HtmlDecode(r2);
+            return WebUtility.HtmlDecode(singleSpaced);
         }
 
         public static void WriteLine(string text)
@@ -56,14 +56,13 @@ namespace Telbevel.Core.Util
         public static void SerializeObject(Type tipo, object obj)
         {
             XmlSerializer serializer = new XmlSerializer(tipo);
-            dynamic item = obj;
             StringWriter textWriter = new StringWriter();
             XmlWriter writer = XmlWriter.Create(textWriter);
 
-            serializer.Serialize(writer, item);
-            string rtx = textWriter.ToString();
+            serializer.Serialize(writer, obj);
+            string xml = textWriter.ToString();
 
-            XDocument.Parse(rtx).Save("C:/Projetos/Resultado Consulta/" + DateTime.Now.ToString("yyyyMMdd")
+            XDocument.Parse(xml).Save("C:/Projetos/Resultado Consulta/" + DateTime.Now.ToString("yyyyMMdd")
                 + (Directory.GetFiles("C:/Projetos/Resultado Consulta/").Count())
                 + ".xml");
 
