@@ -35,9 +35,9 @@ namespace Telbevel.TagRecommendation
             foreach (var o in mostimportantDocument.GetTermStemmCount())
             {
                 var value = 1;
-                foreach (var cl in documentGroupped.Where(d => d.Id != documentId))
+                foreach (var doc in documentGroupped.Where(d => d.Id != documentId))
                 {
-                    if (cl.GetContentStemm().Contains(o.Value.Item1))
+                    if (doc.GetContentStemm().Contains(o.Value.Item1))
                         value++;
                 }
                 mostCommonValue.Add(o.Key, value);
